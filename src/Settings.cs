@@ -68,7 +68,7 @@ namespace VSAid
           {
             // These aren't saved for legacy settings ...
             LoggingEnabled = readBool(key, m_loggingValue, false);
-            CycleUnmatchedFiles = readBool(key, m_cycleUnmatchedValue, true);
+            CycleUnmatchedFiles = readBool(key, m_cycleUnmatchedValue, false);
 
             RegistryKey subKey = key.OpenSubKey(m_fileFinderKey);
 

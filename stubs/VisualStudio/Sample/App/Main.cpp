@@ -1,0 +1,2 @@
+// The application
+int main() { return 0; }

@@ -1,0 +1,2 @@
+#include "Timer.h"
+int main() { return 0; }

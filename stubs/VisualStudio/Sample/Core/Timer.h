@@ -1,0 +1,2 @@
+// Timer: measures elapsed time
+class Timer { public: double Elapsed() const; };

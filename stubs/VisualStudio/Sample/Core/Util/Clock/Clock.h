@@ -1,0 +1,2 @@
+// Clock: a wall clock
+class Clock { };
