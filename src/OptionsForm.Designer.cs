@@ -511,7 +511,7 @@ namespace VSAid
 		{
 			int lastIndex = -1;
 			
-			foreach(int index in extensionListBox.SelectedIndices) {
+			foreach(int index in new System.Collections.ArrayList(extensionListBox.SelectedIndices)) {
 				extensionListBox.Items.RemoveAt(index);
 				lastIndex = index;
 			}

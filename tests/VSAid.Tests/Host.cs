@@ -26,6 +26,7 @@ namespace VSAid.Tests
 		public readonly Connect Connect;
 		private static Array s_custom = new object[] { };
 		private static Exception s_failure;
+		private static List<Timer> s_timers = new List<Timer>();
 
 		public Host(params string[] files)
 		{
@@ -88,6 +89,11 @@ namespace VSAid.Tests
 			bool handled = false;
 			s_failure = null;
 			Connect.Exec("VSAid2010.Connect." + id, vsCommandExecOption.vsCommandExecOptionDoDefault, ref input, ref output, ref handled);
+			foreach (Timer timer in s_timers)
+			{
+				timer.Dispose();
+			}
+			s_timers.Clear();
 			Assert.True(handled);
 			if (s_failure != null)
 			{
@@ -99,6 +105,7 @@ namespace VSAid.Tests
 		public static void Drive(string formType, Action<Form> step)
 		{
 			Timer timer = new Timer();
+			s_timers.Add(timer);
 			timer.Interval = 100;
 			timer.Tick += delegate
 			{
@@ -106,7 +113,7 @@ namespace VSAid.Tests
 				{
 					if (form.GetType().Name == formType && form.Visible)
 					{
-						timer.Dispose();
+						timer.Stop();
 						try
 						{
 							step(form);
@@ -124,6 +131,15 @@ namespace VSAid.Tests
 				}
 			};
 			timer.Start();
+		}
+
+		// Fails the command's run when the form is still open after the step that should close it
+		public static void MustClose(string formType)
+		{
+			Drive(formType, delegate(Form form)
+			{
+				throw new Exception(formType + " is still open");
+			});
 		}
 
 		private static IEnumerable<Form> OpenForms()
@@ -164,6 +180,11 @@ namespace VSAid.Tests
 		private static void Raise(Control control, string handler, EventArgs e)
 		{
 			typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+		}
+
+		public static string Status(Form form)
+		{
+			return Find<StatusStrip>(form, "m_statusStrip").Items[0].Text;
 		}
 
 		public static ContextMenuStrip ItemMenu(Form form)
