@@ -153,9 +153,8 @@ namespace VSAid
 			int result = text.Length;
 			if(index < text.Length) 
 			{
-				// Starts one character before index, so index must be at least 1 or text[-1]
-				// throws.
-				result = index-1;
+				// Starts one character before index, or at the first character for index 0.
+				result = Math.Max(index-1, 0);
 				// Always breaks before a delimiter
 				if(isDelimeter(text[result]))
 				{

@@ -84,26 +84,25 @@ namespace VSAid
 
 							// Text must be loaded in order and must start with first token
 							int searchIndex = 0;
-							// Each token is searched from where the previous one was found, so
-							// tokens must appear in order. An empty token matches at the current
+							// Each token is searched from the end of the previous one, so tokens
+							// must appear in order. An empty token matches at the current
 							// index, so a leading empty token returns 0 and sets the rank to 1.
 							foreach ( string token in m_wildcardTokens )
 							{
-								// The index is not moved past the found token, so the next token
-								// may overlap it. With "A*A", "A" still matches because both
-								// tokens are found at 0.
-								searchIndex = textUpper.IndexOf( token, searchIndex );
-								if ( searchIndex < 0 )
+								// Tokens may not overlap, so "A*A" does not match "A".
+								int foundIndex = textUpper.IndexOf( token, searchIndex );
+								if ( foundIndex < 0 )
 								{
 									// Not found => zero rank
 									value = 0;
 									break;
 								}
-								else if ( searchIndex == 0 )
+								else if ( foundIndex == 0 )
 								{
 									// Found at start of text so boost the rank
 									value = 1;
 								}
+								searchIndex = foundIndex + token.Length;
 							}
 						}
 						else
@@ -203,8 +202,8 @@ namespace VSAid
 		}
 
 		/// <summary>
-		/// Compares the rank text as strings, ordinally by culture, not numerically, so a rank of
-		/// "10" sorts before "2". Ties fall back to the first column.
+		/// Compares the ranks as numbers, so a rank of "2" sorts before "10". Text that is not a
+		/// number, such as "N/A", compares as text. Ties fall back to the first column.
 		/// </summary>
 		private class ItemSorter : IComparer
 		{
@@ -224,7 +223,9 @@ namespace VSAid
 				ListViewItem first = (ListViewItem)x;
 				ListViewItem second = (ListViewItem)y;
 				// Sort by our value, and then by the first text item
-				int result = String.Compare( first.SubItems[m_columnIndex].Text, second.SubItems[m_columnIndex].Text );
+				uint firstRank, secondRank;
+				int result = ( UInt32.TryParse( first.SubItems[m_columnIndex].Text, out firstRank ) && UInt32.TryParse( second.SubItems[m_columnIndex].Text, out secondRank ) ) ?
+					firstRank.CompareTo( secondRank ) : String.Compare( first.SubItems[m_columnIndex].Text, second.SubItems[m_columnIndex].Text );
 				if ( result == 0 )
 				{
 					result = String.Compare( first.SubItems[0].Text, second.SubItems[0].Text );

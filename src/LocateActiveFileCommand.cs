@@ -132,9 +132,9 @@ namespace VSAid
 					}
 					expPath = expPath+part;
 					item = solutionTree.GetItem(expPath);
-					// Compares by text, so an inner part with the same name as the last part is
-					// not expanded.
-					if(part != parts[parts.Length-1]) 
+					// Compares by position, so an inner part with the same name as the last part
+					// is still expanded.
+					if(expPath.Length < treePath.Length) 
 					{
 						// Not the last item so needs to be expanded
 						item.UIHierarchyItems.Expanded = true;

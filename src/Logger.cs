@@ -71,9 +71,7 @@ namespace VSAid
                     using (StreamWriter sw = File.AppendText(m_filePath))
                     {
                         DateTime now = DateTime.Now;
-                        // "hh" is the 12-hour clock with no AM/PM marker, so 14:05:09 is written
-                        // as [02:05:09].
-                        sw.WriteLine("[" + now.ToString("hh:mm:ss") + "] " + text);
+                        sw.WriteLine("[" + now.ToString("HH:mm:ss") + "] " + text);
                     }
                 }
                 catch (Exception)

@@ -94,6 +94,7 @@ namespace VSAid.Tests
 				Assert.Equal(new string[] { "MAIN.CPP 2", "Xmain.cpp 4", "main.cpp 1", "main.cpp.bak 3" }, Rows(host, "main.cpp", false));
 				Assert.Equal(new string[] { "MAIN.CPP 1", "Xmain.cpp 2", "main.cpp 1", "main.cpp.bak 1" }, Rows(host, "m*.cpp", false));
 				Assert.Equal(new string[] { "other.h 1" }, Rows(host, "*h", false));
+				Assert.Equal(new string[] { "main.cpp.bak 2" }, Rows(host, "a*a", false));
 				Assert.Equal(4, Rows(host, "main cpp", true).Count);
 				Assert.Empty(Rows(host, "main cpp", false));
 			}
@@ -114,6 +115,24 @@ namespace VSAid.Tests
 			}
 			rows.Sort(StringComparer.Ordinal);
 			return rows;
+		}
+
+		[Fact]
+		public void MatchesSortByTheirRankAsANumber()
+		{
+			using (Host host = new Host("Core/ax", "Core/x"))
+			{
+				Settings.FileFinderSettings.FilterText = "x x x";
+				Settings.FileFinderSettings.MultipleFilterTerms = true;
+				Host.Drive("FileFinderForm", delegate(Form form)
+				{
+					ListView list = Host.Find<ListView>(form, "itemList_");
+					Assert.Equal("x 3", list.Items[0].Text + " " + list.Items[0].SubItems[3].Text);
+					Assert.Equal("ax 12", list.Items[1].Text + " " + list.Items[1].SubItems[3].Text);
+					Host.Key(form, Keys.Escape);
+				});
+				host.Exec("FindFiles");
+			}
 		}
 
 		[Fact]
@@ -234,7 +253,67 @@ namespace VSAid.Tests
 			}
 		}
 
+		[Fact]
+		public void LocateExpandsAPathPartThatHasTheFilesName()
+		{
+			using (Host host = new Host("Timer/Timer"))
+			{
+				host.Open("Timer/Timer");
+				host.Exec("LocateActiveFile");
+				Explorer explorer = host.Dte.SolutionExplorer;
+				Assert.Same(explorer.Selected.AsItem, explorer.AsHierarchy.GetItem(Path.GetFileName(host.Folder) + @"\Timer\Timer"));
+			}
+		}
+
+		// Logging
+
+		[Fact]
+		public void LogLinesCarryThe24HourTime()
+		{
+			using (Host host = new Host())
+			{
+				// A zone where it is now 14 o'clock
+				string zone = Environment.GetEnvironmentVariable("TZ");
+				int offset = 14 - DateTime.UtcNow.Hour;
+				Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (offset > 0 ? "-" : "+") + Math.Abs(offset));
+				TimeZoneInfo.ClearCachedData();
+				try
+				{
+					Settings.LoggingEnabled = true;
+					Logger.WriteLine("Afternoon");
+					string log = Path.Combine(Logger.LoggingFolder, DateTime.Now.ToString("yyyyMMdd") + ".log");
+					string[] lines = File.ReadAllLines(log);
+					Assert.Equal("[14:", lines[lines.Length - 1].Substring(0, 4));
+				}
+				finally
+				{
+					Environment.SetEnvironmentVariable("TZ", zone);
+					TimeZoneInfo.ClearCachedData();
+				}
+			}
+		}
+
 		// Options
+
+		[Fact]
+		public void RemoveSelectsTheNextExtension()
+		{
+			using (Host host = new Host())
+			{
+				Settings.CycleExtensions = new string[] { "h", "cpp" };
+				Host.Drive("OptionsForm", delegate(Form form)
+				{
+					ListBox extensions = Host.Find<ListBox>(form, "extensionListBox");
+					extensions.SelectedIndex = 1;
+					Host.Find<Button>(form, "removeExtensionButton").PerformClick();
+					Assert.Equal(0, extensions.SelectedIndex);
+					Assert.True(Host.Find<Button>(form, "removeExtensionButton").Enabled);
+					Assert.False(Host.Find<Button>(form, "moveExtensionUpButton").Enabled);
+					Host.Find<Button>(form, "cancelButton").PerformClick();
+				});
+				host.Exec("Options");
+			}
+		}
 
 		[Fact]
 		public void OptionsCancelKeepsTheSettings()
