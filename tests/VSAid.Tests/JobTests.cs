@@ -188,6 +188,17 @@ namespace VSAid.Tests
 				host.Exec("CollapseSolutionTree");
 				string log = Path.Combine(Logger.LoggingFolder, DateTime.Now.ToString("yyyyMMdd") + ".log");
 				Assert.Contains("Executing command: VSAid2010.Connect.CollapseSolutionTree", File.ReadAllText(log));
+
+				// View Log Files starts Explorer, here its stand-in in stubs/bin, on the log folder
+				string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/bin"));
+				Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+				Host.Drive("OptionsForm", delegate(Form form)
+				{
+					Host.Find<TabControl>(form, "optionsTab").SelectedIndex = 2;
+					Host.Find<Button>(form, "viewLogFilesButton").PerformClick();
+					Host.Find<Button>(form, "cancelButton").PerformClick();
+				});
+				host.Exec("Options");
 			}
 		}
 	}
