@@ -161,12 +161,19 @@ namespace VSAid
             {
               Logger.WriteException(ex);
               Logger.WriteLine(String.Format("Failed to add item {0} of {1} (currently {2} items)", i, projectItem.Name, m_fileItems.Count));
-              // These calls are for diagnostics only, and an exception from them escapes the
-              // catch.
-              string folderPath = LocateActiveFileCommand.GetSolutionPath(projectItem);
-              Logger.WriteLine("Solution path: " + folderPath);
-              string filePath = projectItem.get_FileNames(i);
-              Logger.WriteLine("File path: " + filePath);
+              // These calls are for diagnostics only, so an exception from them is dropped and the
+              // walk goes on.
+              try
+              {
+                string folderPath = LocateActiveFileCommand.GetSolutionPath(projectItem);
+                Logger.WriteLine("Solution path: " + folderPath);
+                string filePath = projectItem.get_FileNames(i);
+                Logger.WriteLine("File path: " + filePath);
+              }
+              catch(Exception)
+              {
+                // The failure is already logged above
+              }
             }
           }
         }

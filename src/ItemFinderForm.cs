@@ -282,9 +282,8 @@ namespace VSAid
 				get
 				{
 					bool hasValidLocation = false;
-					if ( HasSavedSizes )
+					if ( WindowPosition.HasValue && WindowSize.HasValue )
 					{
-						// The casts throw if only one of WindowPosition or WindowSize has a value.
 						System.Drawing.Rectangle r = new System.Drawing.Rectangle( (Point)WindowPosition, (Size)WindowSize );
 						foreach ( Screen screen in Screen.AllScreens )
 						{

@@ -26,6 +26,7 @@ namespace VSAid
 			OptionsForm dlg = new OptionsForm();
 			// Modal, so the IDE waits until the dialog closes.
 			dlg.ShowDialog();
+			dlg.Dispose();
 		}
 	}
 }

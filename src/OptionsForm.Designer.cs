@@ -503,6 +503,7 @@ namespace VSAid
 					extensionListBox.SelectedIndex = extensionListBox.Items.Count - 1;
 				}
 			}
+			addExtensionForm.Dispose();
 			
 			updateExtensionsButtons();
 		}

@@ -75,8 +75,11 @@ namespace VSAid
             if (subKey != null)
             {
               FileFinderSettings.Load(subKey);
+              subKey.Close();
             }
           }
+
+          key.Close();
         }
       }
       catch (Exception e)
@@ -123,7 +126,10 @@ namespace VSAid
           if (subKey != null)
           {
             FileFinderSettings.Save(subKey);
+            subKey.Close();
           }
+
+          key.Close();
         }
       }
       catch (Exception e)

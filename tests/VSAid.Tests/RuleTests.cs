@@ -224,6 +224,15 @@ namespace VSAid.Tests
 					Host.Key(form, Keys.Escape);
 				});
 				host.Exec("FindFiles");
+				// A saved size without a place still opens the dialog at that size
+				Settings.FileFinderSettings.WindowPosition = null;
+				Host.Drive("FileFinderForm", delegate(Form form)
+				{
+					Assert.Equal(new Size(640, 480), form.Size);
+					Host.Key(form, Keys.Escape);
+				});
+				host.Exec("FindFiles");
+				Assert.NotNull(Settings.FileFinderSettings.WindowPosition);
 				Settings.FileFinderSettings.PreserveSizes = false;
 				Host.Drive("FileFinderForm", delegate(Form form)
 				{
