@@ -30,7 +30,7 @@ namespace VSAid
 		{
 			Logger.WriteLine("Collapsing tree");
 			// Get the solution tree window
-			Window solutionWindow = m_dte.Object.Windows.Item("{3AE79031-E1BC-11D0-8F78-00A0C9110057}");
+			Window solutionWindow = m_dte.Object.Windows.Item(Constants.vsWindowKindSolutionExplorer);
 			UIHierarchy solutionTree = solutionWindow.Object as UIHierarchy;
 			// True keeps the top-level items, such as the solution node, expanded while everything
 			// below them collapses.

@@ -86,8 +86,8 @@ namespace VSAid
 			// Form solution tree path for item
 			string solutionPath = GetSolutionPath(projectItem);
 			// Get base path as root solution name
-			Window independentWindow = dte.Object.Windows.Item("{3AE79031-E1BC-11D0-8F78-00A0C9110057}");
-			UIHierarchy solutionTree = independentWindow.Object as UIHierarchy;
+			Window solutionWindow = dte.Object.Windows.Item(Constants.vsWindowKindSolutionExplorer);
+			UIHierarchy solutionTree = solutionWindow.Object as UIHierarchy;
 			// The first top-level node is the solution, and its name roots every tree path.
 			UIHierarchyItem root = solutionTree.UIHierarchyItems.Item(1);
 			// Form full path to file
@@ -105,8 +105,8 @@ namespace VSAid
 		public static UIHierarchyItem GetSolutionTreeItem(DTEProxy dte, string treePath) 
 		{
 			// Get solution tree and locate item in tree
-			Window independentWindow = dte.Object.Windows.Item("{3AE79031-E1BC-11D0-8F78-00A0C9110057}");
-			UIHierarchy solutionTree = independentWindow.Object as UIHierarchy;
+			Window solutionWindow = dte.Object.Windows.Item(Constants.vsWindowKindSolutionExplorer);
+			UIHierarchy solutionTree = solutionWindow.Object as UIHierarchy;
 			UIHierarchyItem item = null;
 			// Expand all items in path if required (ArgumentException will be thrown if not expanded)
 			try
@@ -161,11 +161,11 @@ namespace VSAid
 			// Show file in solution
 			item.Select(vsUISelectionType.vsUISelectionTypeSelect);
 			// Make solution tree visible
-			Window independentWindow = dte.Object.Windows.Item("{3AE79031-E1BC-11D0-8F78-00A0C9110057}");
+			Window solutionWindow = dte.Object.Windows.Item(Constants.vsWindowKindSolutionExplorer);
 			// The window is shown and activated after selection so the selected item becomes
 			// visible.
-			independentWindow.Visible = true;
-			independentWindow.Activate();
+			solutionWindow.Visible = true;
+			solutionWindow.Activate();
 			Logger.WriteLine("Located: "+projectItem.Name);
 		}
 	}
