@@ -9,7 +9,7 @@ using System.Collections;
 namespace VSAid
 {
 	/// <summary>VSAid Add-in</summary>
-	[GuidAttribute("411EE466-8E4D-4B03-A4E9-0E5647830127"), ProgId("VSAid2010.Connect")]
+	[GuidAttribute(Info.Guid), ProgId(Info.ProgId)]
 	public class Connect : IDTExtensibility2, IDTCommandTarget
 	{
 		// Private data
@@ -64,7 +64,7 @@ namespace VSAid
 				CommandBarsProxy commandBars = new CommandBarsProxy( m_dte.Object.CommandBars );
 				// Indexing a missing command bar throws ArgumentException. commandBar then stays
 				// null, which triggers setup below.
-				commandBar = new CommandBarProxy( commandBars.Object[ "VSAid" ] );
+				commandBar = new CommandBarProxy( commandBars.Object[ Info.CommandBarName ] );
 			}
 			catch ( ArgumentException )
 			{
@@ -219,7 +219,7 @@ namespace VSAid
 		private void AddCommands()
 		{
 			// Create the command bar
-			CommandBarProxy addInCommandBar = new CommandBarProxy( m_dte.Object.Commands.AddCommandBar( "VSAid", vsCommandBarType.vsCommandBarTypeToolbar, null, 1 ) );
+			CommandBarProxy addInCommandBar = new CommandBarProxy( m_dte.Object.Commands.AddCommandBar( Info.CommandBarName, vsCommandBarType.vsCommandBarTypeToolbar, null, 1 ) );
 
 			// And all the commands
 			int index = 1;
@@ -247,7 +247,7 @@ namespace VSAid
 			try
 			{
 				CommandBarsProxy commandBars = new CommandBarsProxy( m_dte.Object.CommandBars );
-				CommandBarProxy addInCommandBar = new CommandBarProxy( commandBars.Object[ "VSAid" ] );
+				CommandBarProxy addInCommandBar = new CommandBarProxy( commandBars.Object[ Info.CommandBarName ] );
 				m_dte.Object.Commands.RemoveCommandBar( addInCommandBar.Object );
 			}
 			catch ( ArgumentException )

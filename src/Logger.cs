@@ -18,8 +18,8 @@ namespace VSAid
             get
             {
                 string result = Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
-                result = Path.Combine(result, "TorvaNor");
-                result = Path.Combine(result, "VSAid 2010");
+                result = Path.Combine(result, Info.Company);
+                result = Path.Combine(result, Info.ApplicationName);
                 return result;
             }
         }

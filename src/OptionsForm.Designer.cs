@@ -47,15 +47,15 @@ namespace VSAid
 			Assembly assembly = Assembly.GetExecutingAssembly();
 			System.Diagnostics.FileVersionInfo fileVersionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(assembly.Location);
 			
-			string title = string.Format("{0} v{1}.{2}", "VSAid 2010", fileVersionInfo.FileMajorPart, fileVersionInfo.FileMinorPart);
+			string title = string.Format("{0} v{1}.{2}", Info.ApplicationName, fileVersionInfo.FileMajorPart, fileVersionInfo.FileMinorPart);
 
 			title += " ";
 
 			this.Text = title + " Options";
 			
-			copyright_.Text = "Copyright © 2009-2012 TorvaNor";
-			homepage_.Text = "www.torvanor.example";
-			homepage_.Links.Add(0, homepage_.Text.Length, "http://www.torvanor.example");
+			copyright_.Text = Info.Copyright;
+			homepage_.Text = Info.HomePage;
+			homepage_.Links.Add(0, homepage_.Text.Length, "http://" + Info.HomePage);
 
 			ImageList imageList = new ImageList();
 			imageList.TransparentColor = Color.FromArgb(0, 254, 0);

@@ -112,7 +112,7 @@ namespace VSAid
     {
       // Must match the name the host uses for this add-in's commands, or the lookup in the
       // constructor never finds the command.
-      get { return "VSAid2010.Connect." + Id; }
+      get { return Info.ProgId + "." + Id; }
     }
   }
 }
