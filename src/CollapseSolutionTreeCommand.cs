@@ -20,8 +20,7 @@ namespace VSAid
 		/// <returns>True if there is a solution opened</returns>
 		protected override bool DoCanExecute()
 		{
-			_Solution solution = (_Solution)m_dte.Object.Solution;
-			return solution.FullName.Length > 0;
+			return m_dte.Object.Solution.FullName.Length > 0;
 		}
 		/// <summary>
 		/// Executes the command

@@ -166,7 +166,7 @@ namespace VSAid
 		/// <param name="variantOut">Parameters passed from the command handler to the caller.</param>
 		/// <param name="handled">Informs the caller if the command was handled or not.</param>
 		/// <seealso class="Exec" />		
-		public void Exec( string commandName, vsCommandExecOption executeOption, ref object VariantIn, ref object variantOut, ref bool handled )
+		public void Exec( string commandName, vsCommandExecOption executeOption, ref object variantIn, ref object variantOut, ref bool handled )
 		{
 			try
 			{

@@ -65,13 +65,13 @@ namespace VSAid
 				{
 					// Start at current index in list
 					int cycleExtIndex = (dotIndex + (loop+1))%extCount;
-					string cycleExtFulll = Settings.CycleExtensions[cycleExtIndex];
+					string cycleExtension = Settings.CycleExtensions[cycleExtIndex];
 					// Form new filename
-					string testFile = name+"."+cycleExtFulll;
+					string testFile = name+"."+cycleExtension;
 					// Test for file (cannot be current file!)
 					if(!testFile.Equals(activePath)) 
 					{
-						Logger.WriteLine(string.Format("Testing: {0} ({1})", cycleExtFulll, testFile));
+						Logger.WriteLine(string.Format("Testing: {0} ({1})", cycleExtension, testFile));
 						try
 						{
 							// Try to locate the file in the project

@@ -18,8 +18,7 @@ namespace VSAid
 		/// <returns>True if there is an active open solution and active file</returns>
 		protected override bool DoCanExecute()
 		{
-			EnvDTE._Solution solution = (EnvDTE._Solution)m_dte.Object.Solution;
-			return solution.FullName.Length > 0 && m_dte.Object.ActiveDocument != null;
+			return m_dte.Object.Solution.FullName.Length > 0 && m_dte.Object.ActiveDocument != null;
 		}
 		/// <summary>
 		/// Executes the command
@@ -91,8 +90,7 @@ namespace VSAid
 			// The first top-level node is the solution, and its name roots every tree path.
 			UIHierarchyItem root = solutionTree.UIHierarchyItems.Item(1);
 			// Form full path to file
-			string treePath = root.Name+"\\"+solutionPath;
-			return treePath;
+			return root.Name+"\\"+solutionPath;
 		}
 		public static UIHierarchyItem GetSolutionTreeItem(DTEProxy dte, EnvDTE.ProjectItem projectItem) 
 		{

@@ -50,8 +50,8 @@ namespace VSAid
       if (m_command == null)
       {
         object[] contextGUIDS = new object[] { };
-        // Flag value passed straight to AddNamedCommand; no context GUIDs are given.
-        int flags = 0x10;
+        // The command is hidden while the add-in is not loaded; no context GUIDs are given.
+        int flags = (int)EnvDTE.vsCommandStatus.vsCommandStatusInvisible;
         // Only registers when not already found, so a second call never creates a duplicate named
         // command.
         m_command = m_dte.Object.Commands.AddNamedCommand(m_addIn.Object, Id, Name, Description, false, m_bitmapId, ref contextGUIDS, flags);
